@@ -1,0 +1,22 @@
+using System;
+using Boo.Lang.Runtime;
+using UnityEngine;
+
+/// <summary>
+/// Sets the main texture's mipmap bias once at start; negative values pick sharper mip levels.
+/// </summary>
+[Serializable]
+public class MaterialSharpener : MonoBehaviour
+{
+	// Fields
+	
+	public float newMipmapBias = -0.75f;
+	
+	// Methods
+	
+	public virtual void Start()
+	{
+		// Accessing material creates a per-renderer material copy.
+		if ((UnityEngine.Object)(Renderer)GetComponent(typeof(Renderer)) != (UnityEngine.Object)null && (UnityEngine.Object)((Renderer)GetComponent(typeof(Renderer))).material != (UnityEngine.Object)null) {((Renderer)GetComponent(typeof(Renderer))).material.GetTexture("_MainTex").mipMapBias = newMipmapBias;}
+	}
+}
