@@ -94,6 +94,7 @@ namespace UnityEngine
             {
                 t.parent = transform.parent;
                 foreach (Transform child in transform) child.parent = t;
+                transform.parent = null;
                 components.Remove(transform);
                 transform = t;
             }
