@@ -25,7 +25,7 @@ public static class Program
         while ((line = Console.ReadLine()) != null)
         {
             if (line.Trim().Length == 0) continue;
-            if (Click(line)) Host.Run(3f);
+            if (Click(line)) Host.Run(5f);
             ShowTexts();
         }
         Application.Quit();
