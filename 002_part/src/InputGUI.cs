@@ -23,4 +23,19 @@ public class InputGUI : MonoBehaviour
 	{
 		com = this;
 	}
+	
+	public virtual void Update()
+	{
+		if (showingMap) {Map.com.DoMap();}
+	}
+	
+	/// <summary>
+	/// The map button: shows or hides the minimap, recentred on the plane when it is shown.
+	/// </summary>
+	public virtual void ToggleMap()
+	{
+		showingMap = !showingMap;
+		Map.com.cam.enabled = showingMap;
+		if (showingMap) {Map.com.FindPlane();}
+	}
 }

@@ -51,6 +51,7 @@ public class MapBounds : MonoBehaviour
 	
 	public virtual IEnumerator Start()
 	{
+		StartCoroutine(StartTracking());
 		t = transform;
 		r = (Renderer)GetComponent(typeof(Renderer));
 		if ((UnityEngine.Object)bc == (UnityEngine.Object)null && (UnityEngine.Object)(BoxCollider)GetComponent(typeof(BoxCollider)) != (UnityEngine.Object)null) {bc = (BoxCollider)GetComponent(typeof(BoxCollider));}
