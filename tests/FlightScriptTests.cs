@@ -156,7 +156,6 @@ public class FlightScriptTests
     public void MultiCamSwitchesCockpitCameraAndMasksAndTurnsBothOffOnTheMap()
     {
         CameraController controller = Helper.Add<CameraController>("cameras");
-        Helper.Add<InputGUI>("gui");
         Camera main = Helper.Add<Camera>("Main Camera");
         main.fieldOfView = 45f;
         Camera cockpit = Helper.Add<Camera>("cockpit camera", main.transform);
