@@ -35,7 +35,8 @@ public static class Scenes
         return g;
     }
 
-    static T Add<T>(string name, Transform parent = null) where T : Component => New(name, parent).AddComponent<T>();
+    /// <summary>A new object with the component, as a scene would hold it.</summary>
+    public static T Add<T>(string name, Transform parent = null) where T : Component => New(name, parent).AddComponent<T>();
 
     static void Intro()
     {

@@ -11,17 +11,17 @@ public class FlightScriptTests
     [Fact]
     public void LayerCullingSetsDistancesAndLightsOnlyNearRunwayFlares()
     {
-        Camera main = Helper.Add<Camera>("Main Camera");
-        Helper.Add<PlaneBody>("AIRPLANE").transform.position = new Vector3(0, 0, 0);
-        LensFlare near = Helper.Add<LensFlare>("near flare");
-        LensFlare far = Helper.Add<LensFlare>("far flare");
-        LensFlare other = Helper.Add<LensFlare>("other layer");
+        Camera main = Scenes.Add<Camera>("Main Camera");
+        Scenes.Add<PlaneBody>("AIRPLANE").transform.position = new Vector3(0, 0, 0);
+        LensFlare near = Scenes.Add<LensFlare>("near flare");
+        LensFlare far = Scenes.Add<LensFlare>("far flare");
+        LensFlare other = Scenes.Add<LensFlare>("other layer");
         near.gameObject.layer = far.gameObject.layer = 25;
         near.transform.position = new Vector3(0, 0, 1500);
         far.transform.position = new Vector3(0, 0, 2500);
         other.transform.position = new Vector3(0, 0, 2500);
         near.enabled = false;
-        Helper.Add<CameraLayerCulling>("culling");
+        Scenes.Add<CameraLayerCulling>("culling");
 
         Host.Run(0.2f);
 
@@ -41,7 +41,7 @@ public class FlightScriptTests
     {
         Transform parent = new GameObject("rig").transform;
         parent.position = new Vector3(100, 100, 100);
-        CameraLocalClamp clamp = Helper.Add<CameraLocalClamp>("cam", parent);
+        CameraLocalClamp clamp = Scenes.Add<CameraLocalClamp>("cam", parent);
         clamp.clampX = clamp.clampZ = true;
         clamp.transform.localPosition = new Vector3(20, 50, -30);
 
@@ -53,8 +53,8 @@ public class FlightScriptTests
     [Fact]
     public void CameraOffsetEasesHeightTowardFlyingOffset()
     {
-        Helper.Add<PlaneBody>("AIRPLANE");
-        CameraOffset offset = Helper.Add<CameraOffset>("cam");
+        Scenes.Add<PlaneBody>("AIRPLANE");
+        CameraOffset offset = Scenes.Add<CameraOffset>("cam");
 
         Host.Frame(0.5f);
 
@@ -64,7 +64,7 @@ public class FlightScriptTests
     [Fact]
     public void CloudsFollowAmbientLight()
     {
-        CloudsToy clouds = Helper.Add<CloudsToy>("clouds");
+        CloudsToy clouds = Scenes.Add<CloudsToy>("clouds");
         clouds.gameObject.AddComponent<CloudsToyCloudsBridge>();
         RenderSettings.ambientLight = new Color(0.6f, 0.4f, 0.2f, 1f);
 
@@ -78,8 +78,8 @@ public class FlightScriptTests
     [Fact]
     public void TowerCameraLooksAtPlaneWithPivotBehindIt()
     {
-        Helper.Add<PlaneBody>("AIRPLANE").transform.position = new Vector3(30, 0, 40);
-        ControlTowerCam tower = Helper.Add<ControlTowerCam>("tower");
+        Scenes.Add<PlaneBody>("AIRPLANE").transform.position = new Vector3(30, 0, 40);
+        ControlTowerCam tower = Scenes.Add<ControlTowerCam>("tower");
         Transform pivot = new GameObject("pivot").transform;
         pivot.parent = tower.transform;
 
@@ -95,9 +95,9 @@ public class FlightScriptTests
     public void StatisticsCountTimeMilesOneLandingOneCrashAndKeepTotals()
     {
         PlayerPrefs.SetFloat("PLAYER_TOTAL_FLIGHT_LANDINGS", 4f);
-        PlaneBody plane = Helper.Add<PlaneBody>("AIRPLANE");
-        Helper.Add<InputGUI>("gui");
-        Text text = Helper.Add<Text>("stats");
+        PlaneBody plane = Scenes.Add<PlaneBody>("AIRPLANE");
+        Scenes.Add<InputGUI>("gui");
+        Text text = Scenes.Add<Text>("stats");
         GameStatistics stats = text.gameObject.AddComponent<GameStatistics>();
         stats.uiText = text;
 
@@ -128,8 +128,8 @@ public class FlightScriptTests
     [Fact]
     public void CockpitMeshHiddenOnlyInCockpitView()
     {
-        CameraController controller = Helper.Add<CameraController>("cameras");
-        MeshRenderer mesh = Helper.Add<MeshRenderer>("cockpit");
+        CameraController controller = Scenes.Add<CameraController>("cameras");
+        MeshRenderer mesh = Scenes.Add<MeshRenderer>("cockpit");
         mesh.gameObject.AddComponent<HideInCockpitView>();
 
         controller.cameraMode = CameraMode.Cockpit;
@@ -143,7 +143,7 @@ public class FlightScriptTests
     [Fact]
     public void SharpenerSetsMainTextureMipmapBias()
     {
-        MeshRenderer r = Helper.Add<MeshRenderer>("ground");
+        MeshRenderer r = Scenes.Add<MeshRenderer>("ground");
         r.material.SetTexture("_MainTex", new Texture2D(4, 4));
         r.gameObject.AddComponent<MaterialSharpener>();
 
@@ -155,10 +155,10 @@ public class FlightScriptTests
     [Fact]
     public void MultiCamSwitchesCockpitCameraAndMasksAndTurnsBothOffOnTheMap()
     {
-        CameraController controller = Helper.Add<CameraController>("cameras");
-        Camera main = Helper.Add<Camera>("Main Camera");
+        CameraController controller = Scenes.Add<CameraController>("cameras");
+        Camera main = Scenes.Add<Camera>("Main Camera");
         main.fieldOfView = 45f;
-        Camera cockpit = Helper.Add<Camera>("cockpit camera", main.transform);
+        Camera cockpit = Scenes.Add<Camera>("cockpit camera", main.transform);
         MultiCamManager manager = cockpit.gameObject.AddComponent<MultiCamManager>();
         manager.mainCamLayers = 1;
         manager.mainCamLayersCockpit = 2;
@@ -184,7 +184,7 @@ public class FlightScriptTests
     [Fact]
     public void MeshDamageAddsScaledDeformersThenCleansUp()
     {
-        MeshFilter filter = Helper.Add<MeshFilter>("wing");
+        MeshFilter filter = Scenes.Add<MeshFilter>("wing");
         NoiseMeshDamage noiseDamage = filter.gameObject.AddComponent<NoiseMeshDamage>();
         SpherifyMeshDamage spherifyDamage = filter.gameObject.AddComponent<SpherifyMeshDamage>();
         noiseDamage.multiplier = spherifyDamage.multiplier = 2f;
@@ -221,7 +221,7 @@ public class FlightScriptTests
     [Fact]
     public void SceneAwakeSetsCom()
     {
-        Scene scene = Helper.Add<Scene>("_Scene");
+        Scene scene = Scenes.Add<Scene>("_Scene");
 
         Assert.Same(scene, Scene.com);
     }
@@ -229,7 +229,7 @@ public class FlightScriptTests
     [Fact]
     public void SkyboxRotationAdvancesAndWrapsPast360()
     {
-        SkyBoxRevolver revolver = Helper.Add<SkyBoxRevolver>("sky");
+        SkyBoxRevolver revolver = Scenes.Add<SkyBoxRevolver>("sky");
         revolver.skyboxMat = new Material();
         revolver.rotationSpeed = 100f;
 

@@ -16,12 +16,4 @@ static class Helper
         Input.touches = new Touch[0];
         foreach (string axis in new[] { "Aileron", "Elevator", "Camera Zoom" }) Input.SetAxis(axis, 0f);
     }
-
-    /// <summary>A new object with the component, as a scene would hold it.</summary>
-    public static T Add<T>(string name, Transform parent = null) where T : Component
-    {
-        GameObject g = new GameObject(name);
-        g.transform.parent = parent;
-        return g.AddComponent<T>();
-    }
 }

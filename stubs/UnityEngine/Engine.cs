@@ -178,7 +178,7 @@ namespace UnityEngine
         Material own;
 
         public bool enabled { get; set; } = true;
-        public Material material { get => own ??= new Material(); set => own = value; }
+        public Material material => own ??= new Material();
 
         /// <summary>The world bounds of a unit cube (Unity's default mesh) under the object's transform.</summary>
         public Bounds bounds
@@ -196,9 +196,7 @@ namespace UnityEngine
 
     public class MeshRenderer : Renderer { }
 
-    public class Collider : Component { }
-
-    public class BoxCollider : Collider { }
+    public class BoxCollider : Component { }
 
     public class LensFlare : Behaviour { }
 

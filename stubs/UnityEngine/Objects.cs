@@ -25,7 +25,6 @@ namespace UnityEngine
         public static bool operator !=(Object a, Object b) => !(a == b);
         public override bool Equals(object o) => o is Object other && this == other;
         public override int GetHashCode() => base.GetHashCode();
-        public override string ToString() => name;
 
         public static T Instantiate<T>(T original) where T : Object => (T)original.Clone();
 
@@ -109,11 +108,11 @@ namespace UnityEngine
 
         public static GameObject Find(string name) => Host.objects.FirstOrDefault(g => g.activeInHierarchy && g.name == name);
 
+        /// <summary>A prefab loaded from Resources: an active "(Clone)" with its components, which wake as usual.</summary>
         internal override Object Clone()
         {
             GameObject copy = new GameObject(name + "(Clone)");
-            foreach (Type t in prefab ?? components.Select(c => c.GetType()).Where(t => !typeof(Transform).IsAssignableFrom(t)).ToList())
-                copy.AddComponent(t);
+            foreach (Type t in prefab) copy.AddComponent(t);
             return copy;
         }
 

@@ -18,10 +18,8 @@ namespace UnityEngine.UI
         public float fillAmount { get; set; } = 1f;
     }
 
-    public class Selectable : MonoBehaviour
+    public class Button : MonoBehaviour
     {
         public bool interactable { get; set; } = true;
     }
-
-    public class Button : Selectable { }
 }
