@@ -119,6 +119,7 @@ public class FlightScriptTests
         Assert.Equal("UI Camera", stats.gameObject.name);
 
         Object.Destroy(stats);
+        Host.Frame();
         Assert.Equal(5f, PlayerPrefs.GetFloat("PLAYER_TOTAL_FLIGHT_LANDINGS"));
         Assert.Equal(2f, PlayerPrefs.GetFloat("PLAYER_TOTAL_FLIGHT_MILES"));
         Assert.Equal(2f, PlayerPrefs.GetFloat("PLAYER_TOTAL_FLIGHT_TIME"));
@@ -202,6 +203,7 @@ public class FlightScriptTests
 
         Assert.Null(filter.GetComponent<MegaNoise>());
         Assert.Null(filter.GetComponent<MegaSpherify>());
+        Host.Frame();
         Assert.Null(filter.GetComponent<MegaModifyObject>());
         Assert.Null(filter.GetComponent<NoiseMeshDamage>());
         Assert.Null(filter.GetComponent<SpherifyMeshDamage>());

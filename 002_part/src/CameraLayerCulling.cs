@@ -55,7 +55,7 @@ public class CameraLayerCulling : MonoBehaviour {
 	}
 	
 	public void FixFlares () {
-		if (Camera.current != null) {
+		if (mainCamera != null) {
 			foreach (LensFlare cf in cachedFlares) {
 				if (cf != null) {
 					// Distance is measured from the aircraft, not from the camera.

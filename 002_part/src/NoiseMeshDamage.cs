@@ -58,6 +58,7 @@ public class NoiseMeshDamage : MonoBehaviour {
 		// SpherifyMeshDamage.
 		if (GetComponent<MegaNoise>() != null) Destroy(GetComponent<MegaNoise>());
 		if (GetComponent<MegaSpherify>() != null) Destroy(GetComponent<MegaSpherify>());
+		yield return null; // Destroy takes effect at the end of the frame.
 		if (mega != null && GetComponent<MegaNoise>() == null && GetComponent<MegaSpherify>() == null) {
 			Destroy(mega);
 			Destroy(this);

@@ -39,6 +39,7 @@ public class SpherifyMeshDamage : MonoBehaviour {
 		// Also removes a MegaNoise added by NoiseMeshDamage on the same object.
 		if (GetComponent<MegaNoise>() != null) Destroy(GetComponent<MegaNoise>());
 		if (GetComponent<MegaSpherify>() != null) Destroy(GetComponent<MegaSpherify>());
+		yield return null; // Destroy takes effect at the end of the frame.
 		if (mega != null && GetComponent<MegaNoise>() == null && GetComponent<MegaSpherify>() == null) {
 			Destroy(mega);
 			Destroy(this);

@@ -202,7 +202,7 @@ namespace UnityEngine
 
     public class Camera : Behaviour
     {
-        /// <summary>The camera that rendered last: each frame ends by rendering the enabled cameras in order.</summary>
+        /// <summary>The camera that is rendering: set only while it renders, at the end of each frame; null in Update, invokes and coroutines.</summary>
         public static Camera current { get; internal set; }
 
         public float fieldOfView { get; set; } = 60f;

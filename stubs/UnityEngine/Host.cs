@@ -21,6 +21,7 @@ namespace UnityEngine
         internal static readonly List<GameObject> objects = new List<GameObject>();
         internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
         internal static readonly List<Invoke> invokes = new List<Invoke>();
+        internal static readonly List<Object> destroying = new List<Object>();
         internal static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
         static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
         static int frame;
@@ -34,6 +35,7 @@ namespace UnityEngine
             foreach (GameObject g in objects.Where(g => g.transform.parent == null).ToArray()) g.DestroyNow();
             coroutines.Clear();
             invokes.Clear();
+            destroying.Clear();
             Time.timeSinceLevelLoad = 0f;
         }
 
@@ -43,7 +45,7 @@ namespace UnityEngine
             for (float t = 0f; t < seconds - step / 2f; t += step) Frame(step);
         }
 
-        /// <summary>One frame: Start where due, FixedUpdate, Update, invokes and coroutines, LateUpdate, then the cameras render.</summary>
+        /// <summary>One frame: Start where due, FixedUpdate, Update, invokes and coroutines, LateUpdate, destroys, then the cameras render.</summary>
         public static void Frame(float step = 1f / 60f)
         {
             frame++;
@@ -75,7 +77,15 @@ namespace UnityEngine
             coroutines.RemoveAll(c => c.stopped);
             invokes.RemoveAll(i => !i.owner);
             Each("LateUpdate");
-            Camera.current = ActiveComponents().OfType<Camera>().LastOrDefault(c => c.enabled);
+            while (destroying.Count > 0)
+            {
+                Object o = destroying[0];
+                destroying.RemoveAt(0);
+                if (o) o.DestroyNow();
+            }
+            // Camera.current is set only while each enabled camera renders (nothing is drawn).
+            foreach (Camera c in ActiveComponents().OfType<Camera>().Where(c => c.enabled).ToArray()) Camera.current = c;
+            Camera.current = null;
         }
 
         static void Each(string method)

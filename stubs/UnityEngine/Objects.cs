@@ -35,9 +35,10 @@ namespace UnityEngine
             return copy;
         }
 
+        /// <summary>As in Unity, the object goes after the frame's update loop, before rendering; until then it is still found.</summary>
         public static void Destroy(Object obj)
         {
-            if (obj) obj.DestroyNow();
+            if (obj && !Host.destroying.Contains(obj)) Host.destroying.Add(obj);
         }
 
         internal virtual void DestroyNow() => destroyed = true;
