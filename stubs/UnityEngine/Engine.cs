@@ -202,9 +202,6 @@ namespace UnityEngine
 
     public class Camera : Behaviour
     {
-        /// <summary>The camera that is rendering: set only while it renders, at the end of each frame; null in Update, invokes and coroutines.</summary>
-        public static Camera current { get; internal set; }
-
         public float fieldOfView { get; set; } = 60f;
         public int cullingMask { get; set; } = -1;
         public float[] layerCullDistances { get; set; } = new float[32];

@@ -45,7 +45,7 @@ namespace UnityEngine
             for (float t = 0f; t < seconds - step / 2f; t += step) Frame(step);
         }
 
-        /// <summary>One frame: Start where due, FixedUpdate, Update, invokes and coroutines, LateUpdate, destroys, then the cameras render.</summary>
+        /// <summary>One frame: Start where due, FixedUpdate, Update, invokes and coroutines, LateUpdate, then what Destroy was given goes (nothing is drawn).</summary>
         public static void Frame(float step = 1f / 60f)
         {
             frame++;
@@ -83,9 +83,6 @@ namespace UnityEngine
                 destroying.RemoveAt(0);
                 if (o) o.DestroyNow();
             }
-            // Camera.current is set only while each enabled camera renders (nothing is drawn).
-            foreach (Camera c in ActiveComponents().OfType<Camera>().Where(c => c.enabled).ToArray()) Camera.current = c;
-            Camera.current = null;
         }
 
         static void Each(string method)

@@ -38,7 +38,7 @@ namespace UnityEngine
         /// <summary>As in Unity, the object goes after the frame's update loop, before rendering; until then it is still found.</summary>
         public static void Destroy(Object obj)
         {
-            if (obj && !Host.destroying.Contains(obj)) Host.destroying.Add(obj);
+            if (obj) Host.destroying.Add(obj);
         }
 
         internal virtual void DestroyNow() => destroyed = true;
