@@ -1,18 +1,9 @@
 // Stand-ins for the outside code that the scripts call and that can't be had here, with only the
 // members that they use:
-// - Boo.Lang's RuntimeServices.op_Addition (Boo's string concatenation; Boo.Lang is not served by NuGet);
 // - cInput, an input manager: GetAxis reads the named axis from the stand-in's Input;
 // - CloudsToy, a cloud renderer: its colours only;
 // - MegaModifyObject, MegaNoise, MegaSpherify, mesh deformers: the settings that the damage scripts set.
 using UnityEngine;
-
-namespace Boo.Lang.Runtime
-{
-    public static class RuntimeServices
-    {
-        public static string op_Addition(string lhs, string rhs) => lhs + rhs;
-    }
-}
 
 public static class cInput
 {

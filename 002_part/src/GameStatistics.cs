@@ -1,5 +1,4 @@
 using System;
-using Boo.Lang.Runtime;
 using UnityEngine;
 
 /// <summary>
@@ -59,11 +58,11 @@ public class GameStatistics : MonoBehaviour
 		// shown as 01:02:05.
 		minutes = Mathf.Clamp(Mathf.Floor(flightTime % 3600 / 60), (float)(0), (float)(59));
 		seconds = Mathf.Clamp(Mathf.Floor(flightTime % 3600 % 60), (float)(0), (float)(59));
-		flightTimeString = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(hours.ToString("00"),":"),minutes.ToString("00")),":"),seconds.ToString("00"));
+		flightTimeString = hours.ToString("00") + ":" + minutes.ToString("00") + ":" + seconds.ToString("00");
 		hours = Mathf.Clamp(Mathf.Floor(totalFlightTime / 3600), (float)(0), (float)(59));
 		minutes = Mathf.Clamp(Mathf.Floor(totalFlightTime % 3600 / 60), (float)(0), (float)(59));
 		seconds = Mathf.Clamp(Mathf.Floor(totalFlightTime % 3600 % 60), (float)(0), (float)(59));
-		totalFlightTimeString = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(hours.ToString("00"),":"),minutes.ToString("00")),":"),seconds.ToString("00"));
+		totalFlightTimeString = hours.ToString("00") + ":" + minutes.ToString("00") + ":" + seconds.ToString("00");
 		// Speed is per hour, so dividing by 3600 and multiplying by the step time gives miles this
 		// step; speeds of 0.02 or less are ignored as standing still.
 		if ((UnityEngine.Object)pb != (UnityEngine.Object)null) {if (InputGUI.com.useUIMPH && (pb.metrics.uiMPH > 0.02f)) {flightMiles += pb.metrics.uiMPH / 60 / 60 * UnityEngine.Time.deltaTime;totalFlightMiles += pb.metrics.uiMPH / 60 / 60 * UnityEngine.Time.deltaTime;} else if (pb.metrics.mph > 0.02f) {flightMiles += pb.metrics.mph / 60 / 60 * UnityEngine.Time.deltaTime;totalFlightMiles += pb.metrics.mph / 60 / 60 * UnityEngine.Time.deltaTime;}}
@@ -83,7 +82,7 @@ public class GameStatistics : MonoBehaviour
 	/// </summary>
 	public virtual void StatsText()
 	{
-		if ((UnityEngine.Object)uiText != (UnityEngine.Object)null) {uiText.text = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("<color=yellow>",flightTimeString),"</color>\n"),"<color=yellow>"),Mathf.Floor(flightMiles).ToString()),"</color>\n"),"<color=yellow>"),landings.ToString()),"</color>\n"),"\n"),"<color=yellow>"),totalFlightTimeString),"</color>\n"),"<color=yellow>"),Mathf.Floor(totalFlightMiles).ToString()),"</color>\n"),"<color=yellow>"),Mathf.Floor(totalLandings).ToString()),"</color>\n"),"<color=yellow>"),Mathf.Floor(totalCrashes).ToString()),"</color>\n");}
+		if ((UnityEngine.Object)uiText != (UnityEngine.Object)null) {uiText.text = "<color=yellow>" + flightTimeString + "</color>\n" + "<color=yellow>" + Mathf.Floor(flightMiles).ToString() + "</color>\n" + "<color=yellow>" + landings.ToString() + "</color>\n" + "\n" + "<color=yellow>" + totalFlightTimeString + "</color>\n" + "<color=yellow>" + Mathf.Floor(totalFlightMiles).ToString() + "</color>\n" + "<color=yellow>" + Mathf.Floor(totalLandings).ToString() + "</color>\n" + "<color=yellow>" + Mathf.Floor(totalCrashes).ToString() + "</color>\n";}
 	}
 	
 	public virtual void OnDestroy()

@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using Boo.Lang.Runtime;
 using UnityEngine;
 
 /// <summary>
@@ -72,10 +71,10 @@ public class MapBounds : MonoBehaviour
 	
 	public virtual void NavigationAction(MapBoundsTriggeredFrom triggeredFrom, MapBoundNavigation action, String levelToLoad)
 	{
-		UnityEngine.Debug.Log(RuntimeServices.op_Addition("MAP BOUNDS: NAVIGATION ACTION -Triggered From: ",triggeredFrom.ToString()));
+		UnityEngine.Debug.Log("MAP BOUNDS: NAVIGATION ACTION -Triggered From: " + triggeredFrom.ToString());
 		// Wrapped positions sit 25 units inside the far edge so the next check does not trigger
 		// again. After any action the plane is raised to at least minimumHeightPosition when
 		// enabled.
-		if ((UnityEngine.Object)plane != (UnityEngine.Object)null) {if (action == MapBoundNavigation.WrapLeft) {Vector3 wrappedPosition = plane.position;wrappedPosition.x = tPos.x - tExtents.x + 25;plane.position = wrappedPosition;} else if (action == MapBoundNavigation.WrapRight) {Vector3 wrappedPosition = plane.position;wrappedPosition.x = tPos.x + tExtents.x - 25;plane.position = wrappedPosition;} else if (action == MapBoundNavigation.WrapBottom) {Vector3 wrappedPosition = plane.position;wrappedPosition.z = tPos.z - tExtents.z + 25;plane.position = wrappedPosition;} else if (action == MapBoundNavigation.WrapTop) {Vector3 wrappedPosition = plane.position;wrappedPosition.z = tPos.z + tExtents.z - 25;plane.position = wrappedPosition;} else if (action == MapBoundNavigation.LoadNewLevel) {UnityEngine.Debug.Log(RuntimeServices.op_Addition("MAP BOUNDS - Load New Level: ",levelToLoad));UnityEngine.Debug.Log("MAP BOUNDS ** THIS IS NOT IMPLEMENTED YET!");}if (useMinimumHeightWrap) {if (!(plane.position.y >= minimumHeightPosition)) {Vector3 raisedPosition = plane.position;raisedPosition.y = minimumHeightPosition;plane.position = raisedPosition;}};}
+		if ((UnityEngine.Object)plane != (UnityEngine.Object)null) {if (action == MapBoundNavigation.WrapLeft) {Vector3 wrappedPosition = plane.position;wrappedPosition.x = tPos.x - tExtents.x + 25;plane.position = wrappedPosition;} else if (action == MapBoundNavigation.WrapRight) {Vector3 wrappedPosition = plane.position;wrappedPosition.x = tPos.x + tExtents.x - 25;plane.position = wrappedPosition;} else if (action == MapBoundNavigation.WrapBottom) {Vector3 wrappedPosition = plane.position;wrappedPosition.z = tPos.z - tExtents.z + 25;plane.position = wrappedPosition;} else if (action == MapBoundNavigation.WrapTop) {Vector3 wrappedPosition = plane.position;wrappedPosition.z = tPos.z + tExtents.z - 25;plane.position = wrappedPosition;} else if (action == MapBoundNavigation.LoadNewLevel) {UnityEngine.Debug.Log("MAP BOUNDS - Load New Level: " + levelToLoad);UnityEngine.Debug.Log("MAP BOUNDS ** THIS IS NOT IMPLEMENTED YET!");}if (useMinimumHeightWrap) {if (!(plane.position.y >= minimumHeightPosition)) {Vector3 raisedPosition = plane.position;raisedPosition.y = minimumHeightPosition;plane.position = raisedPosition;}};}
 	}
 }
