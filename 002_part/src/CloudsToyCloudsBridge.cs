@@ -28,7 +28,7 @@ public class CloudsToyCloudsBridge : MonoBehaviour
 	
 	public virtual void Start()
 	{
-		if ((UnityEngine.Object)(CloudsToy)GetComponent(typeof(CloudsToy)) != (UnityEngine.Object)null) {ct = (CloudsToy)GetComponent(typeof(CloudsToy));}
+		if (GetComponent(typeof(CloudsToy)) != null) {ct = (CloudsToy)GetComponent(typeof(CloudsToy));}
 	}
 	
 	public virtual void LateUpdate()

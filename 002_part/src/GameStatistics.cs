@@ -37,13 +37,13 @@ public class GameStatistics : MonoBehaviour
 		bool flag = true;
 		gameObject.name = "UI Camera";
 		com = this;
-		if ((UnityEngine.Object)(UnityEngine.Object)PlaneBody.com) {pb = PlaneBody.com;}
+		if (PlaneBody.com) {pb = PlaneBody.com;}
 		// A missing key is created as 0 so later reads find it; the total stays at its default of
 		// 0.
-		if (PlayerPrefs.HasKey("PLAYER_TOTAL_FLIGHT_TIME") == flag) {totalFlightTime = PlayerPrefs.GetFloat("PLAYER_TOTAL_FLIGHT_TIME");} else {PlayerPrefs.SetFloat("PLAYER_TOTAL_FLIGHT_TIME", (float)(0));}
-		if (PlayerPrefs.HasKey("PLAYER_TOTAL_FLIGHT_MILES") == flag) {totalFlightMiles = PlayerPrefs.GetFloat("PLAYER_TOTAL_FLIGHT_MILES");} else {PlayerPrefs.SetFloat("PLAYER_TOTAL_FLIGHT_MILES", (float)(0));}
-		if (PlayerPrefs.HasKey("PLAYER_TOTAL_FLIGHT_LANDINGS") == flag) {totalLandings = PlayerPrefs.GetFloat("PLAYER_TOTAL_FLIGHT_LANDINGS");} else {PlayerPrefs.SetFloat("PLAYER_TOTAL_FLIGHT_LANDINGS", (float)(0));}
-		if (PlayerPrefs.HasKey("PLAYER_TOTAL_FLIGHT_CRASHES") == flag) {totalCrashes = PlayerPrefs.GetFloat("PLAYER_TOTAL_FLIGHT_CRASHES");} else {PlayerPrefs.SetFloat("PLAYER_TOTAL_FLIGHT_CRASHES", (float)(0));}
+		if (PlayerPrefs.HasKey("PLAYER_TOTAL_FLIGHT_TIME") == flag) {totalFlightTime = PlayerPrefs.GetFloat("PLAYER_TOTAL_FLIGHT_TIME");} else {PlayerPrefs.SetFloat("PLAYER_TOTAL_FLIGHT_TIME", 0);}
+		if (PlayerPrefs.HasKey("PLAYER_TOTAL_FLIGHT_MILES") == flag) {totalFlightMiles = PlayerPrefs.GetFloat("PLAYER_TOTAL_FLIGHT_MILES");} else {PlayerPrefs.SetFloat("PLAYER_TOTAL_FLIGHT_MILES", 0);}
+		if (PlayerPrefs.HasKey("PLAYER_TOTAL_FLIGHT_LANDINGS") == flag) {totalLandings = PlayerPrefs.GetFloat("PLAYER_TOTAL_FLIGHT_LANDINGS");} else {PlayerPrefs.SetFloat("PLAYER_TOTAL_FLIGHT_LANDINGS", 0);}
+		if (PlayerPrefs.HasKey("PLAYER_TOTAL_FLIGHT_CRASHES") == flag) {totalCrashes = PlayerPrefs.GetFloat("PLAYER_TOTAL_FLIGHT_CRASHES");} else {PlayerPrefs.SetFloat("PLAYER_TOTAL_FLIGHT_CRASHES", 0);}
 	}
 	
 	public virtual void FixedUpdate()
@@ -53,26 +53,26 @@ public class GameStatistics : MonoBehaviour
 		totalFlightTime += UnityEngine.Time.deltaTime;
 		// Each part is clamped to 0..59, so hours stop at 59 and totals past 59 hours all show as
 		// 59:xx:xx.
-		hours = Mathf.Clamp(Mathf.Floor(flightTime / 3600), (float)(0), (float)(59));
+		hours = Mathf.Clamp(Mathf.Floor(flightTime / 3600), 0, 59);
 		// Example: 3725 s gives 3725 % 3600 = 125, 125 / 60 = 2 minutes, 125 % 60 = 5 seconds,
 		// shown as 01:02:05.
-		minutes = Mathf.Clamp(Mathf.Floor(flightTime % 3600 / 60), (float)(0), (float)(59));
-		seconds = Mathf.Clamp(Mathf.Floor(flightTime % 3600 % 60), (float)(0), (float)(59));
+		minutes = Mathf.Clamp(Mathf.Floor(flightTime % 3600 / 60), 0, 59);
+		seconds = Mathf.Clamp(Mathf.Floor(flightTime % 3600 % 60), 0, 59);
 		flightTimeString = hours.ToString("00") + ":" + minutes.ToString("00") + ":" + seconds.ToString("00");
-		hours = Mathf.Clamp(Mathf.Floor(totalFlightTime / 3600), (float)(0), (float)(59));
-		minutes = Mathf.Clamp(Mathf.Floor(totalFlightTime % 3600 / 60), (float)(0), (float)(59));
-		seconds = Mathf.Clamp(Mathf.Floor(totalFlightTime % 3600 % 60), (float)(0), (float)(59));
+		hours = Mathf.Clamp(Mathf.Floor(totalFlightTime / 3600), 0, 59);
+		minutes = Mathf.Clamp(Mathf.Floor(totalFlightTime % 3600 / 60), 0, 59);
+		seconds = Mathf.Clamp(Mathf.Floor(totalFlightTime % 3600 % 60), 0, 59);
 		totalFlightTimeString = hours.ToString("00") + ":" + minutes.ToString("00") + ":" + seconds.ToString("00");
 		// Speed is per hour, so dividing by 3600 and multiplying by the step time gives miles this
 		// step; speeds of 0.02 or less are ignored as standing still.
-		if ((UnityEngine.Object)pb != (UnityEngine.Object)null) {if (InputGUI.com.useUIMPH && (pb.metrics.uiMPH > 0.02f)) {flightMiles += pb.metrics.uiMPH / 60 / 60 * UnityEngine.Time.deltaTime;totalFlightMiles += pb.metrics.uiMPH / 60 / 60 * UnityEngine.Time.deltaTime;} else if (pb.metrics.mph > 0.02f) {flightMiles += pb.metrics.mph / 60 / 60 * UnityEngine.Time.deltaTime;totalFlightMiles += pb.metrics.mph / 60 / 60 * UnityEngine.Time.deltaTime;}}
+		if (pb != null) {if (InputGUI.com.useUIMPH && (pb.metrics.uiMPH > 0.02f)) {flightMiles += pb.metrics.uiMPH / 60 / 60 * UnityEngine.Time.deltaTime;totalFlightMiles += pb.metrics.uiMPH / 60 / 60 * UnityEngine.Time.deltaTime;} else if (pb.metrics.mph > 0.02f) {flightMiles += pb.metrics.mph / 60 / 60 * UnityEngine.Time.deltaTime;totalFlightMiles += pb.metrics.mph / 60 / 60 * UnityEngine.Time.deltaTime;}}
 		// Landings use hysteresis: counted once on ground below 5 mph, and re-armed only after
 		// leaving the ground above 15 mph, so taxiing or bouncing near one speed does not count
 		// twice.
-		if ((UnityEngine.Object)pb != (UnityEngine.Object)null && pb.dynamics.planeIsLanded && pb.metrics.mph < 5 && hasLanded == false) {hasLanded = true;landings++;totalLandings++;} else if ((UnityEngine.Object)pb != (UnityEngine.Object)null && !pb.dynamics.planeIsLanded && pb.metrics.mph > 15 && hasLanded == flag) {hasLanded = false;}
+		if (pb != null && pb.dynamics.planeIsLanded && pb.metrics.mph < 5 && hasLanded == false) {hasLanded = true;landings++;totalLandings++;} else if (pb != null && !pb.dynamics.planeIsLanded && pb.metrics.mph > 15 && hasLanded == flag) {hasLanded = false;}
 		// planeCrashed is never reset here, so at most one crash is counted per component
 		// lifetime.
-		if ((UnityEngine.Object)pb != (UnityEngine.Object)null && !pb.engine.is_ok && planeCrashed == false) {planeCrashed = true;totalCrashes++;}
+		if (pb != null && !pb.engine.is_ok && planeCrashed == false) {planeCrashed = true;totalCrashes++;}
 		StatsText();
 	}
 	
@@ -82,7 +82,7 @@ public class GameStatistics : MonoBehaviour
 	/// </summary>
 	public virtual void StatsText()
 	{
-		if ((UnityEngine.Object)uiText != (UnityEngine.Object)null) {uiText.text = "<color=yellow>" + flightTimeString + "</color>\n" + "<color=yellow>" + Mathf.Floor(flightMiles).ToString() + "</color>\n" + "<color=yellow>" + landings.ToString() + "</color>\n" + "\n" + "<color=yellow>" + totalFlightTimeString + "</color>\n" + "<color=yellow>" + Mathf.Floor(totalFlightMiles).ToString() + "</color>\n" + "<color=yellow>" + Mathf.Floor(totalLandings).ToString() + "</color>\n" + "<color=yellow>" + Mathf.Floor(totalCrashes).ToString() + "</color>\n";}
+		if (uiText != null) {uiText.text = "<color=yellow>" + flightTimeString + "</color>\n" + "<color=yellow>" + Mathf.Floor(flightMiles).ToString() + "</color>\n" + "<color=yellow>" + landings.ToString() + "</color>\n" + "\n" + "<color=yellow>" + totalFlightTimeString + "</color>\n" + "<color=yellow>" + Mathf.Floor(totalFlightMiles).ToString() + "</color>\n" + "<color=yellow>" + Mathf.Floor(totalLandings).ToString() + "</color>\n" + "<color=yellow>" + Mathf.Floor(totalCrashes).ToString() + "</color>\n";}
 	}
 	
 	public virtual void OnDestroy()

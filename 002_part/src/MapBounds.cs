@@ -44,7 +44,7 @@ public class MapBounds : MonoBehaviour
 	
 	public virtual IEnumerator StartTracking()
 	{
-		yield return new WaitForSeconds((float)(2));
+		yield return new WaitForSeconds(2);
 		trackBounds = true;
 	}
 	
@@ -53,20 +53,20 @@ public class MapBounds : MonoBehaviour
 		StartCoroutine(StartTracking());
 		t = transform;
 		r = (Renderer)GetComponent(typeof(Renderer));
-		if ((UnityEngine.Object)bc == (UnityEngine.Object)null && (UnityEngine.Object)(BoxCollider)GetComponent(typeof(BoxCollider)) != (UnityEngine.Object)null) {bc = (BoxCollider)GetComponent(typeof(BoxCollider));}
-		while ((UnityEngine.Object)PlaneBody.com == (UnityEngine.Object)null) {yield return null;}
-		if ((UnityEngine.Object)PlaneBody.com != (UnityEngine.Object)null) {plane = PlaneBody.com.transform;}
+		if (bc == null && GetComponent(typeof(BoxCollider)) != null) {bc = (BoxCollider)GetComponent(typeof(BoxCollider));}
+		while (PlaneBody.com == null) {yield return null;}
+		if (PlaneBody.com != null) {plane = PlaneBody.com.transform;}
 		InvokeRepeating("TrackPlane", 0.5f, 0.5f);
 		// Bounds come from the renderer's world bounds, so a scaled parent changes the area
 		// checked.
-		if ((UnityEngine.Object)t.parent != (UnityEngine.Object)null && t.parent.localScale != Vector3.one) {Debug.Log("MAP BOUNDS: The parent object of the map bounds is not scaled (1,1,1), this may cause problems!");}
+		if (t.parent != null && t.parent.localScale != Vector3.one) {Debug.Log("MAP BOUNDS: The parent object of the map bounds is not scaled (1,1,1), this may cause problems!");}
 	}
 	
 	public virtual void TrackPlane()
 	{
 		bool flag = true;
 		// Uses if/else per axis, so only one of left/right and one of bottom/top acts per check.
-		if ((UnityEngine.Object)plane != (UnityEngine.Object)null && trackBounds == flag) {tPos = r.bounds.center;tExtents = r.bounds.extents;if (!(plane.position.x >= tPos.x - tExtents.x)) {UnityEngine.Debug.Log("MAP BOUNDS: Plane is too far left!");NavigationAction(MapBoundsTriggeredFrom.Left, leftWrapMode, leftLevelToLoad);} else if (!(plane.position.x <= tPos.x + tExtents.x)) {UnityEngine.Debug.Log("MAP BOUNDS: Plane is too far right!");NavigationAction(MapBoundsTriggeredFrom.Right, rightWrapMode, rightLevelToLoad);}if (!(plane.position.z >= tPos.z - tExtents.z)) {UnityEngine.Debug.Log("MAP BOUNDS: Plane is too far down!");NavigationAction(MapBoundsTriggeredFrom.Bottom, bottomWrapMode, bottomLevelToLoad);} else if (!(plane.position.z <= tPos.z + tExtents.z)) {UnityEngine.Debug.Log("MAP BOUNDS: Plane is too far up!");NavigationAction(MapBoundsTriggeredFrom.Top, topWrapMode, topLevelToLoad);};}
+		if (plane != null && trackBounds == flag) {tPos = r.bounds.center;tExtents = r.bounds.extents;if (!(plane.position.x >= tPos.x - tExtents.x)) {UnityEngine.Debug.Log("MAP BOUNDS: Plane is too far left!");NavigationAction(MapBoundsTriggeredFrom.Left, leftWrapMode, leftLevelToLoad);} else if (!(plane.position.x <= tPos.x + tExtents.x)) {UnityEngine.Debug.Log("MAP BOUNDS: Plane is too far right!");NavigationAction(MapBoundsTriggeredFrom.Right, rightWrapMode, rightLevelToLoad);}if (!(plane.position.z >= tPos.z - tExtents.z)) {UnityEngine.Debug.Log("MAP BOUNDS: Plane is too far down!");NavigationAction(MapBoundsTriggeredFrom.Bottom, bottomWrapMode, bottomLevelToLoad);} else if (!(plane.position.z <= tPos.z + tExtents.z)) {UnityEngine.Debug.Log("MAP BOUNDS: Plane is too far up!");NavigationAction(MapBoundsTriggeredFrom.Top, topWrapMode, topLevelToLoad);};}
 	}
 	
 	public virtual void NavigationAction(MapBoundsTriggeredFrom triggeredFrom, MapBoundNavigation action, String levelToLoad)
@@ -75,6 +75,6 @@ public class MapBounds : MonoBehaviour
 		// Wrapped positions sit 25 units inside the far edge so the next check does not trigger
 		// again. After any action the plane is raised to at least minimumHeightPosition when
 		// enabled.
-		if ((UnityEngine.Object)plane != (UnityEngine.Object)null) {if (action == MapBoundNavigation.WrapLeft) {Vector3 wrappedPosition = plane.position;wrappedPosition.x = tPos.x - tExtents.x + 25;plane.position = wrappedPosition;} else if (action == MapBoundNavigation.WrapRight) {Vector3 wrappedPosition = plane.position;wrappedPosition.x = tPos.x + tExtents.x - 25;plane.position = wrappedPosition;} else if (action == MapBoundNavigation.WrapBottom) {Vector3 wrappedPosition = plane.position;wrappedPosition.z = tPos.z - tExtents.z + 25;plane.position = wrappedPosition;} else if (action == MapBoundNavigation.WrapTop) {Vector3 wrappedPosition = plane.position;wrappedPosition.z = tPos.z + tExtents.z - 25;plane.position = wrappedPosition;} else if (action == MapBoundNavigation.LoadNewLevel) {UnityEngine.Debug.Log("MAP BOUNDS - Load New Level: " + levelToLoad);UnityEngine.Debug.Log("MAP BOUNDS ** THIS IS NOT IMPLEMENTED YET!");}if (useMinimumHeightWrap) {if (!(plane.position.y >= minimumHeightPosition)) {Vector3 raisedPosition = plane.position;raisedPosition.y = minimumHeightPosition;plane.position = raisedPosition;}};}
+		if (plane != null) {if (action == MapBoundNavigation.WrapLeft) {Vector3 wrappedPosition = plane.position;wrappedPosition.x = tPos.x - tExtents.x + 25;plane.position = wrappedPosition;} else if (action == MapBoundNavigation.WrapRight) {Vector3 wrappedPosition = plane.position;wrappedPosition.x = tPos.x + tExtents.x - 25;plane.position = wrappedPosition;} else if (action == MapBoundNavigation.WrapBottom) {Vector3 wrappedPosition = plane.position;wrappedPosition.z = tPos.z - tExtents.z + 25;plane.position = wrappedPosition;} else if (action == MapBoundNavigation.WrapTop) {Vector3 wrappedPosition = plane.position;wrappedPosition.z = tPos.z + tExtents.z - 25;plane.position = wrappedPosition;} else if (action == MapBoundNavigation.LoadNewLevel) {UnityEngine.Debug.Log("MAP BOUNDS - Load New Level: " + levelToLoad);UnityEngine.Debug.Log("MAP BOUNDS ** THIS IS NOT IMPLEMENTED YET!");}if (useMinimumHeightWrap) {if (!(plane.position.y >= minimumHeightPosition)) {Vector3 raisedPosition = plane.position;raisedPosition.y = minimumHeightPosition;plane.position = raisedPosition;}};}
 	}
 }

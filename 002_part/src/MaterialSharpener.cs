@@ -16,6 +16,6 @@ public class MaterialSharpener : MonoBehaviour
 	public virtual void Start()
 	{
 		// Accessing material creates a per-renderer material copy.
-		if ((UnityEngine.Object)(Renderer)GetComponent(typeof(Renderer)) != (UnityEngine.Object)null && (UnityEngine.Object)((Renderer)GetComponent(typeof(Renderer))).material != (UnityEngine.Object)null) {((Renderer)GetComponent(typeof(Renderer))).material.GetTexture("_MainTex").mipMapBias = newMipmapBias;}
+		if (GetComponent(typeof(Renderer)) != null && ((Renderer)GetComponent(typeof(Renderer))).material != null) {((Renderer)GetComponent(typeof(Renderer))).material.GetTexture("_MainTex").mipMapBias = newMipmapBias;}
 	}
 }

@@ -15,6 +15,6 @@ public class SkyBoxRevolver : MonoBehaviour
 	public virtual void Update()
 	{
 		// Wrapping past 360 keeps the angle small so float precision holds over long sessions.
-		if ((UnityEngine.Object)skyboxMat != (UnityEngine.Object)null) {rot += rotationSpeed * UnityEngine.Time.deltaTime;if (!(rot <= 360)) {rot -= 360;}skyboxMat.SetFloat("_Rotation", rot);}
+		if (skyboxMat != null) {rot += rotationSpeed * UnityEngine.Time.deltaTime;if (!(rot <= 360)) {rot -= 360;}skyboxMat.SetFloat("_Rotation", rot);}
 	}
 }
