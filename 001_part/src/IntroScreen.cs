@@ -116,7 +116,7 @@ public class IntroScreen : MonoBehaviour
         GameObject loadLevelPrefab = Resources.Load("Load/LoadLevel") as GameObject;
         if (loadLevelPrefab != null)
         {
-            GameObject loadLevelInstantiated = Instantiate(loadLevelPrefab);
+            Instantiate(loadLevelPrefab);
         }
     }
 }

@@ -34,21 +34,19 @@ public class GameStatistics : MonoBehaviour
 	
 	public virtual void Awake()
 	{
-		bool flag = true;
 		gameObject.name = "UI Camera";
 		com = this;
 		if (PlaneBody.com) {pb = PlaneBody.com;}
 		// A missing key is created as 0 so later reads find it; the total stays at its default of
 		// 0.
-		if (PlayerPrefs.HasKey("PLAYER_TOTAL_FLIGHT_TIME") == flag) {totalFlightTime = PlayerPrefs.GetFloat("PLAYER_TOTAL_FLIGHT_TIME");} else {PlayerPrefs.SetFloat("PLAYER_TOTAL_FLIGHT_TIME", 0);}
-		if (PlayerPrefs.HasKey("PLAYER_TOTAL_FLIGHT_MILES") == flag) {totalFlightMiles = PlayerPrefs.GetFloat("PLAYER_TOTAL_FLIGHT_MILES");} else {PlayerPrefs.SetFloat("PLAYER_TOTAL_FLIGHT_MILES", 0);}
-		if (PlayerPrefs.HasKey("PLAYER_TOTAL_FLIGHT_LANDINGS") == flag) {totalLandings = PlayerPrefs.GetFloat("PLAYER_TOTAL_FLIGHT_LANDINGS");} else {PlayerPrefs.SetFloat("PLAYER_TOTAL_FLIGHT_LANDINGS", 0);}
-		if (PlayerPrefs.HasKey("PLAYER_TOTAL_FLIGHT_CRASHES") == flag) {totalCrashes = PlayerPrefs.GetFloat("PLAYER_TOTAL_FLIGHT_CRASHES");} else {PlayerPrefs.SetFloat("PLAYER_TOTAL_FLIGHT_CRASHES", 0);}
+		if (PlayerPrefs.HasKey("PLAYER_TOTAL_FLIGHT_TIME")) {totalFlightTime = PlayerPrefs.GetFloat("PLAYER_TOTAL_FLIGHT_TIME");} else {PlayerPrefs.SetFloat("PLAYER_TOTAL_FLIGHT_TIME", 0);}
+		if (PlayerPrefs.HasKey("PLAYER_TOTAL_FLIGHT_MILES")) {totalFlightMiles = PlayerPrefs.GetFloat("PLAYER_TOTAL_FLIGHT_MILES");} else {PlayerPrefs.SetFloat("PLAYER_TOTAL_FLIGHT_MILES", 0);}
+		if (PlayerPrefs.HasKey("PLAYER_TOTAL_FLIGHT_LANDINGS")) {totalLandings = PlayerPrefs.GetFloat("PLAYER_TOTAL_FLIGHT_LANDINGS");} else {PlayerPrefs.SetFloat("PLAYER_TOTAL_FLIGHT_LANDINGS", 0);}
+		if (PlayerPrefs.HasKey("PLAYER_TOTAL_FLIGHT_CRASHES")) {totalCrashes = PlayerPrefs.GetFloat("PLAYER_TOTAL_FLIGHT_CRASHES");} else {PlayerPrefs.SetFloat("PLAYER_TOTAL_FLIGHT_CRASHES", 0);}
 	}
 	
 	public virtual void FixedUpdate()
 	{
-		bool flag = true;
 		flightTime += UnityEngine.Time.deltaTime;
 		totalFlightTime += UnityEngine.Time.deltaTime;
 		// Each part is clamped to 0..59, so hours stop at 59 and totals past 59 hours all show as
@@ -69,7 +67,7 @@ public class GameStatistics : MonoBehaviour
 		// Landings use hysteresis: counted once on ground below 5 mph, and re-armed only after
 		// leaving the ground above 15 mph, so taxiing or bouncing near one speed does not count
 		// twice.
-		if (pb != null && pb.dynamics.planeIsLanded && pb.metrics.mph < 5 && hasLanded == false) {hasLanded = true;landings++;totalLandings++;} else if (pb != null && !pb.dynamics.planeIsLanded && pb.metrics.mph > 15 && hasLanded == flag) {hasLanded = false;}
+		if (pb != null && pb.dynamics.planeIsLanded && pb.metrics.mph < 5 && hasLanded == false) {hasLanded = true;landings++;totalLandings++;} else if (pb != null && !pb.dynamics.planeIsLanded && pb.metrics.mph > 15 && hasLanded) {hasLanded = false;}
 		// planeCrashed is never reset here, so at most one crash is counted per component
 		// lifetime.
 		if (pb != null && !pb.engine.is_ok && planeCrashed == false) {planeCrashed = true;totalCrashes++;}

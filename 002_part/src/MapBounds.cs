@@ -64,9 +64,8 @@ public class MapBounds : MonoBehaviour
 	
 	public virtual void TrackPlane()
 	{
-		bool flag = true;
 		// Uses if/else per axis, so only one of left/right and one of bottom/top acts per check.
-		if (plane != null && trackBounds == flag) {tPos = r.bounds.center;tExtents = r.bounds.extents;if (!(plane.position.x >= tPos.x - tExtents.x)) {UnityEngine.Debug.Log("MAP BOUNDS: Plane is too far left!");NavigationAction(MapBoundsTriggeredFrom.Left, leftWrapMode, leftLevelToLoad);} else if (!(plane.position.x <= tPos.x + tExtents.x)) {UnityEngine.Debug.Log("MAP BOUNDS: Plane is too far right!");NavigationAction(MapBoundsTriggeredFrom.Right, rightWrapMode, rightLevelToLoad);}if (!(plane.position.z >= tPos.z - tExtents.z)) {UnityEngine.Debug.Log("MAP BOUNDS: Plane is too far down!");NavigationAction(MapBoundsTriggeredFrom.Bottom, bottomWrapMode, bottomLevelToLoad);} else if (!(plane.position.z <= tPos.z + tExtents.z)) {UnityEngine.Debug.Log("MAP BOUNDS: Plane is too far up!");NavigationAction(MapBoundsTriggeredFrom.Top, topWrapMode, topLevelToLoad);};}
+		if (plane != null && trackBounds) {tPos = r.bounds.center;tExtents = r.bounds.extents;if (!(plane.position.x >= tPos.x - tExtents.x)) {UnityEngine.Debug.Log("MAP BOUNDS: Plane is too far left!");NavigationAction(MapBoundsTriggeredFrom.Left, leftWrapMode, leftLevelToLoad);} else if (!(plane.position.x <= tPos.x + tExtents.x)) {UnityEngine.Debug.Log("MAP BOUNDS: Plane is too far right!");NavigationAction(MapBoundsTriggeredFrom.Right, rightWrapMode, rightLevelToLoad);}if (!(plane.position.z >= tPos.z - tExtents.z)) {UnityEngine.Debug.Log("MAP BOUNDS: Plane is too far down!");NavigationAction(MapBoundsTriggeredFrom.Bottom, bottomWrapMode, bottomLevelToLoad);} else if (!(plane.position.z <= tPos.z + tExtents.z)) {UnityEngine.Debug.Log("MAP BOUNDS: Plane is too far up!");NavigationAction(MapBoundsTriggeredFrom.Top, topWrapMode, topLevelToLoad);};}
 	}
 	
 	public virtual void NavigationAction(MapBoundsTriggeredFrom triggeredFrom, MapBoundNavigation action, String levelToLoad)
