@@ -6,7 +6,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-/// <summary>The main menu's jobs through the example's "Main Menu" scene and its buttons' handlers.</summary>
+/// <summary>The main menu through the example's "Main Menu" scene and its buttons' handlers.</summary>
 public class MenuTests
 {
     public MenuTests()
